@@ -15,16 +15,3 @@ public class Actionfeatures : MonoBehaviour {
 	
 	}
 }
-
-/// <summary>
-/// Serializable so action entries can be set up in the Inspector.
-/// </summary>
-[Serializable]
-public class Action_
-{
-	public string ButtonName;
-	public string AnimationName;
-	public int layer;
-	public float NormalizeTime;
-	public string CoroutineName;
-}

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using CnControls;
+using UnityStandardAssets.Characters.ThirdPerson;
 /// <summary>
 /// One entry per input button; a button press can play an animation, start a coroutine by name, or
 /// both.
@@ -231,9 +232,9 @@ public class Actions : MonoBehaviour {
                 if(Mover != transform)
                 {
                     Mover.GetComponent<Rigidbody>().isKinematic = false;
-                    if (Mover.GetComponent<AICharacterControl>())
+                    if (Mover.GetComponent<AICharacterControlTypeTwo>())
                     {
-                        Mover.GetComponent<AICharacterControl>().StartRagdoll();
+                        Mover.GetComponent<AICharacterControlTypeTwo>().StartRagdoll();
                     }
                     Drop.SetActive(false);
                     Jump.SetActive(true);

@@ -29,11 +29,10 @@ public class LeveLSelection : MonoBehaviour {
 		foreach (Level level in Levels) 
 		{
 			// set the lock image according to the level state form the playerprefs
-			if (PlayerPrefs.GetInt ("Level" + level.Id) == 0) {
-				// An absent key reads as 0 and shows the lock; values other than 0 or 1 leave the
-				// lock as it is.
+			if (level.Id > PlayerPrefs.GetInt ("Unlocked", 0)) {
+				// Levels past "Unlocked" are locked, as MainMenu disables their buttons.
 				level.Lock.SetActive (true);
-			} else if (PlayerPrefs.GetInt ("Level" + level.Id) == 1) {
+			} else {
 				level.Lock.SetActive (false);
 			}
 		}

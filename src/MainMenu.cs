@@ -132,12 +132,12 @@ public class MainMenu : MonoBehaviour {
 		// set loading screen 
 		Loading.SetActive (true);
 		// load scene
-		StartCoroutine (SceneLoading (1));
+		StartCoroutine (SceneLoading (2));
 	}
 
 	/// <summary>
-	/// The level number only goes to PlayerPrefs; build index 1 is always loaded, and that scene
-	/// reads CurrentLevel itself.
+	/// The level number only goes to PlayerPrefs; the gameplay scene, build index 2, is always
+	/// loaded, and it reads CurrentLevel itself.
 	/// </summary>
 	IEnumerator SceneLoading(int i)
 	{

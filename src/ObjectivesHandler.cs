@@ -7,6 +7,11 @@ using UnityStandardAssets.Characters.ThirdPerson;
 
 
 
+public enum ObjectiveTypes
+{
+	Kill,
+	Destroy
+}
 /// <summary>
 /// For Kill and Destroy objectives, each entry counts as one target.
 /// </summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityStandardAssets.Characters.ThirdPerson;
 
 [System.Serializable]
 public class Reaction

@@ -118,5 +118,14 @@ namespace UnityStandardAssets.Characters.ThirdPerson
         {
             this.target = target;
         }
+        /// <summary>
+        /// Hands the body to physics: the animator, the agent and this AI stop driving it.
+        /// </summary>
+        public void StartRagdoll()
+        {
+            GetComponent<Animator>().enabled = false;
+            agent.enabled = false;
+            enabled = false;
+        }
     }
 }

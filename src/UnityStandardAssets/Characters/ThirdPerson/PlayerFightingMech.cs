@@ -132,7 +132,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 						hit = -1;
 						CanFireBall = true;
 						if(ElectricShock)
-							ElectricShock.SetActive (true);
+							ElectricShock.SetActive (false);
 					} else {
 
 						// CanFireBall limits each attack to one spawn. The energy ball comes out
