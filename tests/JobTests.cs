@@ -276,6 +276,8 @@ public class JobTests : Play
 		Assert.True(Vector3.Distance(new Vector3(0, 1.4f, 12), player.position) < 0.05f);
 		Assert.True(Vector3.Distance(new Vector3(0, 0, -1), player.up) < 0.01f);
 		Assert.Equal(0, camera.targetOffset.y);
+		Assert.True(Vector3.Distance(new Vector3(0, 3, -4), camera.transform.position - player.position) < 0.01f);
+		Assert.True(Vector3.Distance((player.position - camera.transform.position).normalized, camera.transform.forward) < 0.01f);
 		Assert.False(Get<ThirdPersonUserControl>("Player").enabled);
 		Host("axis VerticalJoystick 1", "wait 2", "axis VerticalJoystick 0");
 		Assert.Equal(2.4f, player.position.y, 0.05f);
