@@ -87,7 +87,7 @@ public static class Program
 		}
 	}
 
-	public static string Show(string name)
+	static string Show(string name)
 	{
 		GameObject shown = Engine.Find(name);
 		if (shown == null)
