@@ -57,8 +57,6 @@ namespace UnityEngine
 
 		internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 
-		internal static string SceneName(int index) { return scenes[index].Key; }
-
 		/// <summary>Destroys the scene's objects, builds the scene and then wakes what it made active.</summary>
 		internal static void Load(int index)
 		{
