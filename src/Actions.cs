@@ -199,12 +199,16 @@ public class Actions : MonoBehaviour {
                         }
                         else
                         {
-                            // A miss restores the movement buttons, but the loop keeps running and
-                            // raycasting while the animation is still past 40%.
+                            // A miss restores the movement buttons, and the loop keeps raycasting
+                            // until the animation has played to its end.
                             Drop.SetActive(false);
                             Jump.SetActive(true);
                             Dock.SetActive(true);
                             Swingbtn.SetActive(true);
+                            if (m_Animator.GetCurrentAnimatorStateInfo(AllActions[1].layer).normalizedTime >= 1)
+                            {
+                                Complete = false;
+                            }
                         }
                     }
                     
@@ -366,7 +370,7 @@ public class Actions : MonoBehaviour {
         FixedJoint fd = gameObject.AddComponent<FixedJoint>();
         fd.connectedBody = RopeInst.GetComponent<EndPoint>().endPoint.GetComponent<Rigidbody>();
         yield return new WaitForSeconds(1.4f);
-        Drop.SetActive(true);
+        Drop.SetActive(false);
         Jump.SetActive(true);
         Dock.SetActive(true);
         Swingbtn.SetActive(true);
@@ -378,7 +382,7 @@ public class Actions : MonoBehaviour {
         FinishUpdateRope = true;
         yield return null;
         Destroy(RopeInst);
-        // complete is never set, so this coroutine keeps waiting each frame after the swing ends.
+        complete = true;
         while (!complete)
         {
             yield return new WaitForEndOfFrame();

@@ -50,7 +50,10 @@ public class GameManager : MonoBehaviour {
         Pausedpanel.SetActive(true);
         if (BtnClip)
             GetComponent<AudioSource>().PlayOneShot(BtnClip);
-        Adscaller.instance.on_pause_AD();
+        if (Adscaller.instance)
+        {
+            Adscaller.instance.on_pause_AD();
+        }
     }
     
     /// <summary>
@@ -113,7 +116,10 @@ public class GameManager : MonoBehaviour {
         Sucesspanel.SetActive(true);
         if (OnSucessClip)
             GetComponent<AudioSource>().PlayOneShot(OnSucessClip);
-        Adscaller.instance.on_fail_sucess_commercial_AD();
+        if (Adscaller.instance)
+        {
+            Adscaller.instance.on_fail_sucess_commercial_AD();
+        }
     }
     public void OnMainMenu()
     {

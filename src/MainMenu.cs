@@ -90,7 +90,9 @@ public class MainMenu : MonoBehaviour {
 			ExitPanel.SetActive (true);
 		}
 
-		Adscaller.instance.on_exit_AD ();
+		if (Adscaller.instance) {
+			Adscaller.instance.on_exit_AD ();
+		}
 
 
 	}

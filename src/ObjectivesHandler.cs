@@ -174,7 +174,7 @@ public class ObjectivesHandler : MonoBehaviour
 
 	public void EnemyKilled()
 	{
-		if (AllMissions [CurrentMission].Objectives [CurrentObjective].ObjectiveType == ObjectiveTypes.Kill) {
+		if (AllMissions [CurrentMission].Objectives [CurrentObjective].ObjectiveType == ObjectiveTypes.Kill && enemies > 0) {
 			enemies--;
 			if (enemies <= 0) {
 				Progressed ();
@@ -190,7 +190,7 @@ public class ObjectivesHandler : MonoBehaviour
 
 	public void Destroyed()
 	{
-		if (AllMissions [CurrentMission].Objectives [CurrentObjective].ObjectiveType == ObjectiveTypes.Destroy) {
+		if (AllMissions [CurrentMission].Objectives [CurrentObjective].ObjectiveType == ObjectiveTypes.Destroy && enemies > 0) {
 			enemies--;
 			if (enemies <= 0) {
 				// Destroy objectives report success after 1 second, Kill objectives after 3.

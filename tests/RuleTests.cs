@@ -122,6 +122,20 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void A_grab_that_misses_ends_with_its_animation()
+	{
+		StartLevel(0);
+		Calm();
+		Find("Crate").SetActive(false);
+		Find("Wall").SetActive(false);
+		Host("press Grab", "wait 1.5");
+		Find("Crate").SetActive(true);
+		Host("wait 0.1");
+		Assert.False(Active("WebLine"));
+		Assert.False(Get<Rigidbody>("Crate").isKinematic);
+	}
+
+	[Fact]
 	public void Harmless_mistakes_change_nothing()
 	{
 		StartLevel(0);
