@@ -142,9 +142,9 @@ public static class Scenes
 		Actions actions = player.AddComponent<Actions>();
 		actions.AllActions = new[]
 		{
-			new Action_ { ButtonName = "Punch", CoroutineName = "Punch" },
-			new Action_ { ButtonName = "Grab", CoroutineName = "Grab", AnimationName = "Shoot", layer = 1 },
-			new Action_ { ButtonName = "Swing", CoroutineName = "Swing" }
+			new Action { ButtonName = "Punch", CoroutineName = "Punch" },
+			new Action { ButtonName = "Grab", CoroutineName = "Grab", AnimationName = "Shoot", layer = 1 },
+			new Action { ButtonName = "Swing", CoroutineName = "Swing" }
 		};
 		actions.EnemyLayer = new LayerMask { value = 1 << EnemyLayer };
 		actions.ShootLayer = new LayerMask { value = 1 << ShootLayer | 1 << EnemyLayer };

@@ -8,7 +8,7 @@ using UnityStandardAssets.Characters.ThirdPerson;
 /// both.
 /// </summary>
 [System.Serializable]
-public class Action_
+public class Action
 {
     public string ButtonName;
     /// <summary>
@@ -26,7 +26,7 @@ public class Action_
 /// </summary>
 public class Actions : MonoBehaviour {
     Animator m_Animator;
-    public Action_[] AllActions;
+    public Action[] AllActions;
     [Space(10)]
     [Header("Fighting")]
     [Space(3)]
@@ -52,7 +52,7 @@ public class Actions : MonoBehaviour {
         m_Animator = GetComponent<Animator>();
         StartCoroutine(MyUpdate());
 	}
-    void Update_ () {
+    void Update () {
     }
     /// <summary>
     /// Polls buttons once per frame for the whole life of the component; an empty ButtonName skips

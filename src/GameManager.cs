@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour {
         Statment.text = ObjectivesHandler.instance.GetStatment(PlayerPrefs.GetInt("CurrentLevel"));
         Missionpanel.SetActive(true);
     }
-    void Update_ () {
+    void Update () {
 		
 	}
 
