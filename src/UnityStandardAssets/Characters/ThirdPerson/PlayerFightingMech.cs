@@ -41,7 +41,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
 
 		public int hit;
-		private int Hit_;
+		private int NextHit;
 		private bool CanHit;
 
 		void Start () 
@@ -63,12 +63,12 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		/// </summary>
 		public void GenerateHit(int[] OverridenHits)
 		{
-			Hit_ = OverridenHits [UnityEngine.Random.Range (0, OverridenHits.Length)];
+			NextHit = OverridenHits [UnityEngine.Random.Range (0, OverridenHits.Length)];
 		}
 
 		public void GenerateHit()
 		{
-			Hit_ = UnityEngine.Random.Range(0, HitValues.Length);
+			NextHit = UnityEngine.Random.Range(0, HitValues.Length);
 		}
 
 
@@ -87,17 +87,17 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			// electric shock. If several buttons go down in one frame, the energy ball wins, then
 			// punch, then kick.
 			if (Energyball) {
-				Hit_ = 3;
+				NextHit = 3;
 				return true;
 			} else if (Punch) {
 				// The integer range excludes 2, so this picks 0 or 1.
-				Hit_ = Random.Range (0, 2);
+				NextHit = Random.Range (0, 2);
 				return true;
 			} else if (kick) {
-				Hit_ = 2;
+				NextHit = 2;
 				return true;
 			}else if (electricshock) {
-				Hit_ = 4;
+				NextHit = 4;
 				return true;
 			}
 
@@ -142,7 +142,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 							if (PlayerAnimator.GetCurrentAnimatorStateInfo (FightingLayer).normalizedTime > 0.62) {
 						
 									CanFireBall = false;
-									GameObject NEw = Instantiate (EnergyBall, HitValues [hit].AssociatedCollider.transform.position, this.transform.rotation) as GameObject;
+									Instantiate (EnergyBall, HitValues [hit].AssociatedCollider.transform.position, this.transform.rotation);
 							}
 						}
 						if (CanFireBall && hit == 4) {
@@ -171,8 +171,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				if (Hit) {
 
 					// The queued hit is consumed so it is not replayed on the next call.
-					hit = Hit_;
-					Hit_ = -1;
+					hit = NextHit;
+					NextHit = -1;
 
 
 
