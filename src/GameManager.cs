@@ -59,9 +59,9 @@ public class GameManager : MonoBehaviour {
     /// <summary>
     /// Invoke runs on scaled time, so the delay does not elapse while timeScale is 0.
     /// </summary>
-    public void OnFailAfter(float time_)
+    public void OnFailAfter(float delay)
     {
-        Invoke("OnFailed", time_);
+        Invoke("OnFailed", delay);
     }
     public void OnFailed()
     {
@@ -91,9 +91,9 @@ public class GameManager : MonoBehaviour {
     {
         Time.timeScale = 0;
     }
-    public void OnSucessAfter(float time_)
+    public void OnSucessAfter(float delay)
     {
-        Invoke("OnSucess", time_);
+        Invoke("OnSucess", delay);
         // Unlocks one more level only when playing the highest unlocked level, so replaying older
         // levels does not unlock extra.
         if(Level >= PlayerPrefs.GetInt("Unlocked", 0))
