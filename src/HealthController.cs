@@ -5,64 +5,53 @@ public class HealthController : MonoBehaviour {
 	{
 		
 		print ("level-"+PlayerPrefs.GetInt("CurrentLevel",0));
-		float temp;
 		// Levels 0 and 1 start at 500 health, falling to 100 at levels 8 and 9. A missing key
 		// reads as level 0, so 500. Any other level leaves the HealthManager's own value
 		// unchanged.
 		if (PlayerPrefs.GetInt ("CurrentLevel", 0) == 0)
 		{ 
-			temp = 500f;
-			gameObject.GetComponent<HealthManager> ().Health = temp;
+			gameObject.GetComponent<HealthManager> ().Health = 500f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==1)
 		{
-			temp = 500f;
-			gameObject.GetComponent<HealthManager> ().Health = temp;
+			gameObject.GetComponent<HealthManager> ().Health = 500f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==2)
 		{
-			temp = 400f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=400f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==3)
 		{
-			temp = 350f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=350f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==4)
 		{
-			temp = 300f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=300f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==5)
 		{
 			
-			temp = 200f;
-		    gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=200f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==6)
 		{
 			
-			temp = 150f;
-		    gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=150f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==7)
 		{
 			
-			temp = 120f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=120f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==8)
 		{
 			
-			temp = 100f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=100f;
 		}
 		else if(PlayerPrefs.GetInt("CurrentLevel",0)==9)
 		{
 			
-			temp = 100f;
-			gameObject.GetComponent<HealthManager>().Health=temp;
+			gameObject.GetComponent<HealthManager>().Health=100f;
 		}
 		
 		

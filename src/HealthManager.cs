@@ -35,10 +35,10 @@ public class HealthManager : MonoBehaviour
     {
         if (HealthBarPrefab)
         {
-            GameObject temp = Instantiate(HealthBarPrefab) as GameObject;
-            temp.transform.parent = transform;
-            temp.transform.localPosition = new Vector3(0, 2, 0);
-            HealthBar = temp.GetComponent<CharacterHealthBarUI>().Bar;
+            GameObject barInstance = Instantiate(HealthBarPrefab);
+            barInstance.transform.parent = transform;
+            barInstance.transform.localPosition = new Vector3(0, 2, 0);
+            HealthBar = barInstance.GetComponent<CharacterHealthBarUI>().Bar;
         }
 
         // health is the current value, Health the maximum used for the fill ratio.

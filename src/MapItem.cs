@@ -27,7 +27,7 @@ public class MapItem : MonoBehaviour {
 		}
 		// One icon is spawned per tracked object at start. Update then moves it to follow the
 		// target.
-		InstIcon = (GameObject)Instantiate(MapIcon, Vector3.zero, Quaternion.identity);
+		InstIcon = Instantiate(MapIcon, Vector3.zero, Quaternion.identity);
 		// A GameUI with a map plane must exist in the scene. Its height is cached here, so later
 		// moves of the plane are not followed.
 		MapPlane = FindObjectOfType<GameUI>().mapUI.mapPlane;
