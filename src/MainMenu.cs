@@ -143,7 +143,6 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	IEnumerator SceneLoading(int i)
 	{
-		Scene s = SceneManager.GetSceneByBuildIndex (i);
 		AsyncOperation AsyncScene = SceneManager.LoadSceneAsync (i);
 
 		// The loading screen stays visible until the loaded scene replaces this one.

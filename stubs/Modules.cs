@@ -31,7 +31,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static Scene GetActiveScene() { return new Scene { buildIndex = Engine.scene }; }
-		public static Scene GetSceneByBuildIndex(int buildIndex) { return new Scene { buildIndex = buildIndex }; }
 		public static void LoadScene(string sceneName) { LoadScene(Engine.SceneIndex(sceneName)); }
 		public static void LoadScene(int sceneBuildIndex) { Engine.pendingScene = sceneBuildIndex; }
 
