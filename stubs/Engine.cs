@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop and editor: frames, Invoke and coroutines, destruction, scenes and the
-// input and OnGUI clicks that a host hands in. Not Unity's code: the plain behaviour that shared/design.md
-// sets out. The host-side calls (Reset, AddScene, Load, Frame, Run, Find and the input state) are here alone.
+// input and OnGUI clicks that a host hands in. Not Unity's code: a plain behaviour of its own.
+// The host-side calls (Reset, AddScene, Load, Frame, Run, Find and the input state) are here alone.
 using System;
 using System.Collections;
 using System.Collections.Generic;

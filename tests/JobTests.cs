@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.ThirdPerson;
 using Xunit;
 
-/// <summary>One test a job of shared/jobs.md, in its order.</summary>
+/// <summary>One test for each thing the game does, from the splash to the samples.</summary>
 public class JobTests : Play
 {
 	[Fact]
