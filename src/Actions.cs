@@ -52,8 +52,6 @@ public class Actions : MonoBehaviour {
         m_Animator = GetComponent<Animator>();
         StartCoroutine(MyUpdate());
 	}
-    void Update () {
-    }
     /// <summary>
     /// Polls buttons once per frame for the whole life of the component; an empty ButtonName skips
     /// the entry entirely.

@@ -29,10 +29,6 @@ public class GameManager : MonoBehaviour {
         Statment.text = ObjectivesHandler.instance.GetStatment(PlayerPrefs.GetInt("CurrentLevel"));
         Missionpanel.SetActive(true);
     }
-    void Update () {
-		
-	}
-
     public void DisableUI()
     {
         InGameUI.SetActive(false);
